@@ -1,0 +1,6 @@
+[System.Serializable]
+public class CharacterCombatStats
+{
+    public int lives;
+    public CharacterType type;
+}

@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: UnityEngine.AudioClip. Create makes a blank placeholder clip,
+// which is all the art there is here.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; private set; }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: UnityEngine.Vector2.
+namespace UnityEngine
+{
+    public struct Vector2
+    {
+        public float x, y;
+    }
+}
