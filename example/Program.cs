@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
+using System.Threading;
 using TBE.Components;
 using UnityEngine;
 
@@ -18,8 +20,11 @@ public static class Program
             case "benchmark":
                 RunBenchmark();
                 break;
+            case "startup":
+                RunStartup(args.Skip(1).ToArray());
+                break;
             default:
-                Console.WriteLine("usage: example benchmark");
+                Console.WriteLine("usage: example benchmark | startup [options]");
                 break;
         }
     }
@@ -43,6 +48,28 @@ public static class Program
                     + (spatialiser.gameObject.GetComponent<AudioSource>().mute ? ", muted" : ", playing")
                     + ", spatialiser " + (spatialiser.enabled ? "on" : "off"));
             }
+        }
+    }
+
+    /// <summary>
+    /// Each line is a gesture, `tap` or `draw`; it ends when the app quits or loads the next scene.
+    /// </summary>
+    static void RunStartup(string[] options)
+    {
+        Scenes.Startup(options);
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                Host.gestures.Enqueue(line.Trim());
+            }
+        }) { IsBackground = true }.Start();
+        Elapsed();
+        while (!Host.Ended)
+        {
+            Thread.Sleep(10);
+            Host.Step(Elapsed());
         }
     }
 

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 
@@ -14,6 +18,68 @@ public static class Scenes
         benchmark.mainMixer = new AudioMixer { name = "Main" };
         benchmark.audioMixerGroup = new AudioMixerGroup { name = "Sources" };
         return benchmark;
+    }
+
+    static readonly SystemLanguage machineLanguage = Application.systemLanguage;
+
+    static readonly string[] voices = new[] { "START_METTEZCASQUE_M_1", "START_CONTINUER_M_1", "START_VOIXGAUCHE_M_1",
+        "START_VATELECHARGER_M_1", "controller", "langue", "slide", "confirm", "noconnection", "exit", "loading",
+        "downloading", "failed", "velrania", "frculture", "present", "abl", "partenaires" }
+        .Concat(Enumerable.Range(0, 11).Select(i => "percent" + i * 10)).ToArray();
+
+    /// <summary>
+    /// The startup scene. Options, as the device, the build or the game's options would set them:
+    /// --data DIR (persistentDataPath), --lang English|French (the device's language).
+    /// </summary>
+    public static CheckInitConfigs Startup(params string[] options)
+    {
+        Engine.Reset();
+        Application.persistentDataPath = Option(options, "--data", Path.Combine(Path.GetTempPath(), "startup-data"));
+        Application.systemLanguage = Enum.Parse<SystemLanguage>(Option(options, "--lang", machineLanguage.ToString()), true);
+
+        GameObject controller = new GameObject("GameController");
+        GameController game = controller.AddComponent<GameController>();
+        game.audioSFX = controller.AddComponent<AudioSource>();
+        game.input = controller.AddComponent<InputController>();
+
+        SceneConfig scene = new GameObject("SceneConfig").AddComponent<SceneConfig>();
+        scene.startCheckPoint = scene.gameObject.AddComponent<CheckPoint>();
+        scene.nextScene = "Chapter1";
+
+        CheckInitConfigs check = new GameObject("CheckInitConfigs").AddComponent<CheckInitConfigs>();
+        check.start = scene.startCheckPoint;
+        check.soundsEN = Library("SoundsEN", "en/", voices);
+        check.soundsFR = Library("SoundsFR", "fr/", voices);
+        check.generic = Library("Generic", "", new[] { "selection", "heartbeat" });
+        check.progressUI = new GameObject("ProgressBar").AddComponent<UIBottomProgressBar>();
+        check.canvasIntro = new GameObject("CanvasIntro").AddComponent<CanvasIntro>();
+        check.canvasIntro.logos = new[] { "VelraniaLogo", "FranceCultureLogo", "presentent", "ABL", "partenaires" }.Select(Hidden).ToArray();
+        check.headphonesWarningGO = Hidden("HeadphonesWarning");
+        check.assetBundleNames = new[] { "sounds.commun", "voices.en", "voices.fr" };
+        return check;
+    }
+
+    static string Option(string[] options, string name, string fallback)
+    {
+        int i = Array.IndexOf(options, name);
+        return (i >= 0 && i + 1 < options.Length) ? options[i + 1] : fallback;
+    }
+
+    static GameObject Hidden(string name)
+    {
+        GameObject obj = new GameObject(name);
+        obj.SetActive(false);
+        return obj;
+    }
+
+    static EmbedAudioLibrary Library(string name, string prefix, IEnumerable<string> soundNames)
+    {
+        EmbedAudioLibrary library = new GameObject(name).AddComponent<EmbedAudioLibrary>();
+        foreach (string soundName in soundNames)
+        {
+            library.sounds.Add(new EmbedAudioClip { name = soundName, clip = Clip(prefix + soundName, 1) });
+        }
+        return library;
     }
 
     /// <summary>

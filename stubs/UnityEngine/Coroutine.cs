@@ -39,6 +39,12 @@ namespace UnityEngine
             {
                 case Coroutine coroutine:
                     return coroutine.done;
+                case WaitForSeconds wait:
+                    return Time.time >= wait.until;
+                case WWW www:
+                    return www.isDone;
+                case AsyncOperation operation:
+                    return operation.isDone;
                 default:
                     return true;
             }

@@ -25,6 +25,9 @@ namespace UnityEngine
             Time.realtimeSinceStartup = 0;
             GUI.labels.Clear();
             GUI.clicked.Clear();
+            Application.quit = false;
+            SceneManagement.SceneManager.loadedScene = null;
+            Input.mouseButton = false;
         }
 
         public static void Frame(float step)

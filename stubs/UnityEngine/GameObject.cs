@@ -38,6 +38,17 @@ namespace UnityEngine
             activeSelf = value;
         }
 
+        /// <summary>
+        /// Calls the method on every component that has it, private ones too, as Unity does.
+        /// </summary>
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (Component component in components.ToArray())
+            {
+                Engine.Send(component, methodName, value);
+            }
+        }
+
         internal override void OnDestroyed()
         {
             foreach (Component component in components.ToArray())

@@ -5,5 +5,6 @@ namespace UnityEngine
     {
         public Transform parent { get; set; }
         public Vector3 localPosition { get; set; }
+        public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
     }
 }

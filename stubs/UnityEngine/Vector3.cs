@@ -29,6 +29,12 @@ namespace UnityEngine
             return new Vector3(v.x * d, v.y * d, v.z * d);
         }
 
+        public static float Distance(Vector3 a, Vector3 b)
+        {
+            float x = a.x - b.x, y = a.y - b.y, z = a.z - b.z;
+            return (float)System.Math.Sqrt(x * x + y * y + z * z);
+        }
+
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);

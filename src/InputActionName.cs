@@ -1,0 +1,5 @@
+public enum InputActionName
+{
+    DRAW,
+    TAP
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: UnityEngine.SystemLanguage.
+namespace UnityEngine
+{
+    public enum SystemLanguage
+    {
+        English,
+        French,
+        Unknown
+    }
+}

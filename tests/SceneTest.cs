@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// Runs the example's startup scene in fast frames, with its own data folder, and reads what the
+/// player hears from the console.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    protected readonly string data = Path.Combine(Path.GetTempPath(), "scene-test-" + Guid.NewGuid());
+    protected StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    int seen;
+
+    protected SceneTest()
+    {
+        Console.SetOut(output);
+    }
+
+    public virtual void Dispose()
+    {
+        Console.SetOut(console);
+        if (Directory.Exists(data))
+        {
+            Directory.Delete(data, true);
+        }
+    }
+
+    protected string Bundle(string name, string version = "1.0")
+    {
+        string path = Path.Combine(data, "AssetBundles", version, name);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllText(path, "bundle");
+        return path;
+    }
+
+    protected CheckInitConfigs Launch(params string[] options)
+    {
+        output = new StringWriter();
+        Console.SetOut(output);
+        seen = 0;
+        return Scenes.Startup(new[] { "--data", data }.Concat(options).ToArray());
+    }
+
+    /// <summary>
+    /// Runs until the text is heard after what was heard before, then plays the gestures.
+    /// </summary>
+    protected void Hear(string text, params string[] gestures)
+    {
+        Assert.True(Host.RunUntil(() => output.ToString().IndexOf(text, seen, StringComparison.Ordinal) >= 0), "never heard " + text + ":\n" + output);
+        seen = output.ToString().IndexOf(text, seen, StringComparison.Ordinal) + text.Length;
+        foreach (string gesture in gestures)
+        {
+            Host.gestures.Enqueue(gesture);
+        }
+    }
+
+    protected void PassHeadphoneScreens()
+    {
+        Hear("START_METTEZCASQUE_M_1", "draw");
+        Hear("START_VOIXGAUCHE_M_1", "draw");
+        Hear("START_VATELECHARGER_M_1", "draw");
+    }
+
+    protected void RunToEnd()
+    {
+        Host.RunUntil(() => Host.Ended);
+        Assert.True(Host.Ended, output.ToString());
+    }
+}
