@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,21 +33,5 @@ public static class Host
         Input.mouseButton = touch.HasValue;
         Input.mousePosition = touch ?? Input.mousePosition;
         Engine.Frame(step);
-    }
-
-    /// <summary>
-    /// Runs frames of the given step until done or the scene has ended; false if it never got done.
-    /// </summary>
-    public static bool RunUntil(Func<bool> done, float step = 0.1f, int frames = 20000)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            if (Ended)
-            {
-                return false;
-            }
-            Step(step);
-        }
-        return done();
     }
 }

@@ -29,18 +29,26 @@ public static class Scenes
 
     /// <summary>
     /// The startup scene. Options, as the device, the build or the game's options would set them:
-    /// --data DIR (persistentDataPath), --lang English|French (the device's language).
+    /// --data DIR (persistentDataPath), --lang English|French (the device's language), --server URL
+    /// (repeatable), --debug-server URL (a debug build), --bundles a.commun,b.fr, --version V,
+    /// --offline, --force-failure, --change-language (the options menu's language change).
     /// </summary>
     public static CheckInitConfigs Startup(params string[] options)
     {
         Engine.Reset();
         Application.persistentDataPath = Option(options, "--data", Path.Combine(Path.GetTempPath(), "startup-data"));
         Application.systemLanguage = Enum.Parse<SystemLanguage>(Option(options, "--lang", machineLanguage.ToString()), true);
+        Application.version = Option(options, "--version", "1.0");
+        Application.internetReachability = options.Contains("--offline") ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+        GameController.DEBUG_MOBILE_BUILD = options.Contains("--debug-server");
 
         GameObject controller = new GameObject("GameController");
         GameController game = controller.AddComponent<GameController>();
         game.audioSFX = controller.AddComponent<AudioSource>();
         game.input = controller.AddComponent<InputController>();
+        game.assetBundles.debugserver = Option(options, "--debug-server", null);
+        game.assetBundles.serverBaseUrlList = Enumerable.Range(1, Math.Max(0, options.Length - 1))
+            .Where(i => options[i - 1] == "--server").Select(i => options[i]).ToList();
 
         SceneConfig scene = new GameObject("SceneConfig").AddComponent<SceneConfig>();
         scene.startCheckPoint = scene.gameObject.AddComponent<CheckPoint>();
@@ -55,7 +63,9 @@ public static class Scenes
         check.canvasIntro = new GameObject("CanvasIntro").AddComponent<CanvasIntro>();
         check.canvasIntro.logos = new[] { "VelraniaLogo", "FranceCultureLogo", "presentent", "ABL", "partenaires" }.Select(Hidden).ToArray();
         check.headphonesWarningGO = Hidden("HeadphonesWarning");
-        check.assetBundleNames = new[] { "sounds.commun", "voices.en", "voices.fr" };
+        check.assetBundleNames = Option(options, "--bundles", "sounds.commun,voices.en,voices.fr").Split(',');
+        check.forceFailure = options.Contains("--force-failure");
+        CheckInitConfigs.changeLanguage = options.Contains("--change-language");
         return check;
     }
 

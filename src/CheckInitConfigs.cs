@@ -335,7 +335,7 @@ public class CheckInitConfigs : MonoBehaviour
                 yield return serverURL;
                 if (string.IsNullOrEmpty(serverURL.error)){
                     string server = serverURL.text.TrimEnd(new char[]{' ', '\n', '\r'});
-                    if (!string.IsNullOrEmpty(servurl)){
+                    if (!string.IsNullOrEmpty(server)){
                         game.assetBundles.server = servurl;
                         Debug.Log("[CheckInitConfigs] found server url text, string is : " + server + " fetched from txt file at " +servurl);
                         break;
@@ -355,7 +355,10 @@ public class CheckInitConfigs : MonoBehaviour
         float time = -1;
         if (!string.IsNullOrEmpty(txt))
         {
-            float.TryParse(txt, out time);
+            if (!float.TryParse(txt, out time))
+            {
+                time = -1;
+            }
         }else{
             Debug.Log("[CheckInitConfigs] lastupdate text is empty.");
         }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -36,6 +38,17 @@ public abstract class SceneTest : IDisposable
         return path;
     }
 
+    /// <summary>
+    /// Saves a first launch already done, through the game's own GameData.
+    /// </summary>
+    protected void Returning(Lang lang, string version = "1.0")
+    {
+        Application.persistentDataPath = data;
+        GameData saved = new GameData { lang = lang, firstLoadDone = true, savedApplicationVersion = version };
+        saved.WritePlayerPrefs();
+        saved.SaveApplicationVersion();
+    }
+
     protected CheckInitConfigs Launch(params string[] options)
     {
         output = new StringWriter();
@@ -45,12 +58,27 @@ public abstract class SceneTest : IDisposable
     }
 
     /// <summary>
+    /// Runs frames of 0.1 s, giving the network a millisecond of each, until done or the scene has
+    /// ended.
+    /// </summary>
+    static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 20000 && !done() && !Host.Ended; i++)
+        {
+            Host.Step(0.1f);
+            Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>
     /// Runs until the text is heard after what was heard before, then plays the gestures.
     /// </summary>
     protected void Hear(string text, params string[] gestures)
     {
-        Assert.True(Host.RunUntil(() => output.ToString().IndexOf(text, seen, StringComparison.Ordinal) >= 0), "never heard " + text + ":\n" + output);
-        seen = output.ToString().IndexOf(text, seen, StringComparison.Ordinal) + text.Length;
+        RunUntil(() => output.ToString().IndexOf(text, seen, StringComparison.Ordinal) >= 0);
+        int at = output.ToString().IndexOf(text, seen, StringComparison.Ordinal);
+        Assert.True(at >= 0, "never heard " + text + ":\n" + output);
+        seen = at + text.Length;
         foreach (string gesture in gestures)
         {
             Host.gestures.Enqueue(gesture);
@@ -66,7 +94,7 @@ public abstract class SceneTest : IDisposable
 
     protected void RunToEnd()
     {
-        Host.RunUntil(() => Host.Ended);
+        RunUntil(() => false);
         Assert.True(Host.Ended, output.ToString());
     }
 }
