@@ -40,15 +40,14 @@ public static class Scenes
         Application.systemLanguage = Enum.Parse<SystemLanguage>(Option(options, "--lang", machineLanguage.ToString()), true);
         Application.version = Option(options, "--version", "1.0");
         Application.internetReachability = options.Contains("--offline") ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-        GameController.DEBUG_MOBILE_BUILD = options.Contains("--debug-server");
 
         GameObject controller = new GameObject("GameController");
         GameController game = controller.AddComponent<GameController>();
         game.audioSFX = controller.AddComponent<AudioSource>();
         game.input = controller.AddComponent<InputController>();
         game.assetBundles.debugserver = Option(options, "--debug-server", null);
-        game.assetBundles.serverBaseUrlList = Enumerable.Range(1, Math.Max(0, options.Length - 1))
-            .Where(i => options[i - 1] == "--server").Select(i => options[i]).ToList();
+        GameController.DEBUG_MOBILE_BUILD = game.assetBundles.debugserver != null;
+        game.assetBundles.serverBaseUrlList = options.Skip(1).Where((url, i) => options[i] == "--server").ToList();
 
         SceneConfig scene = new GameObject("SceneConfig").AddComponent<SceneConfig>();
         scene.startCheckPoint = scene.gameObject.AddComponent<CheckPoint>();

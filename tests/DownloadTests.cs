@@ -23,11 +23,6 @@ public class DownloadTests : SceneTest
         base.Dispose();
     }
 
-    string Local(string name, string version = "1.0")
-    {
-        return Path.Combine(data, "AssetBundles", version, name);
-    }
-
     [Fact]
     public void MissingBundlesOfTheLanguageAreDownloadedFromTheFirstServerThatAnswers()
     {

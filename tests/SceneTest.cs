@@ -12,14 +12,9 @@ using Xunit;
 public abstract class SceneTest : IDisposable
 {
     protected readonly string data = Path.Combine(Path.GetTempPath(), "scene-test-" + Guid.NewGuid());
-    protected StringWriter output = new StringWriter();
+    protected StringWriter output;
     readonly TextWriter console = Console.Out;
     int seen;
-
-    protected SceneTest()
-    {
-        Console.SetOut(output);
-    }
 
     public virtual void Dispose()
     {
@@ -30,9 +25,14 @@ public abstract class SceneTest : IDisposable
         }
     }
 
+    protected string Local(string name, string version = "1.0")
+    {
+        return Path.Combine(data, "AssetBundles", version, name);
+    }
+
     protected string Bundle(string name, string version = "1.0")
     {
-        string path = Path.Combine(data, "AssetBundles", version, name);
+        string path = Local(name, version);
         Directory.CreateDirectory(Path.GetDirectoryName(path));
         File.WriteAllText(path, "bundle");
         return path;
