@@ -846,12 +846,15 @@ public class CheckInitConfigs : MonoBehaviour
                     {
                         Directory.CreateDirectory(localDir);
                     }                        
-                    // The raw downloaded bytes are what gets stored; the loaded bundle is unloaded
-                    // right after.
+                    // The raw downloaded bytes are what gets stored; the bundle, if they loaded as
+                    // one, is unloaded right after.
                     Utils.ByteArrayToFile(assetBundlePathLocal, true, www.bytes);
                     loadingQueue.Remove(asset);
-                    assetBundle.Unload(true);
-                    DestroyImmediate(assetBundle);
+                    if (assetBundle != null)
+                    {
+                        assetBundle.Unload(true);
+                        DestroyImmediate(assetBundle);
+                    }
                 }
             }
             www.Dispose();

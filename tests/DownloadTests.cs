@@ -27,6 +27,7 @@ public class DownloadTests : SceneTest
     public void MissingBundlesOfTheLanguageAreDownloadedFromTheFirstServerThatAnswers()
     {
         server.files["empty/lastupdate.txt"] = "";
+        server.files[bundles + "sounds.commun"] = "";
         server.held[bundles + "sounds.commun"] = true;
         server.held[bundles + "voices.fr"] = true;
         CheckInitConfigs check = Launch("--lang", "French", "--server", server.url + "empty/", "--server", server.url);

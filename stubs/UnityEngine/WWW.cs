@@ -51,9 +51,12 @@ namespace UnityEngine
             get { return Encoding.UTF8.GetString(bytes); }
         }
 
+        /// <summary>
+        /// Null when the bytes can't be loaded as a bundle, which here means there are none.
+        /// </summary>
         public AssetBundle assetBundle
         {
-            get { return new AssetBundle { name = "bundle of " + bytes.Length + " bytes" }; }
+            get { return bytes.Length == 0 ? null : new AssetBundle { name = "bundle of " + bytes.Length + " bytes" }; }
         }
 
         public void Dispose()
