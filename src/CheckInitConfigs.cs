@@ -331,7 +331,7 @@ public class CheckInitConfigs : MonoBehaviour
         else
         {
             foreach (string servurl in game.assetBundles.serverBaseUrlList){
-                WWW serverURL = new WWW(game.assetBundles.getURLToAssetBundles(servurl, 0) + "lastupdate.txt");
+                using WWW serverURL = new WWW(game.assetBundles.getURLToAssetBundles(servurl, 0) + "lastupdate.txt");
                 yield return serverURL;
                 if (string.IsNullOrEmpty(serverURL.error)){
                     string server = serverURL.text.TrimEnd(new char[]{' ', '\n', '\r'});
