@@ -471,7 +471,6 @@ public class CheckInitConfigs : MonoBehaviour
     {
         languageHasChanged = false;
         Lang oldLang = game.gameData.lang;
-        Lang[] langs = { Lang.EN, Lang.FR };
         Lang chosenLang = Lang.FR;
 
         EmbedAudioClip francais = soundsFR.getSoundByName("langue");
@@ -702,8 +701,8 @@ public class CheckInitConfigs : MonoBehaviour
         float totalCount = loadingQueue.Count;
         //start loading the first of the queue
         float space = 10;
-        float percent = (0);
-        float lastPercent = (0);
+        float percent = 0;
+        float lastPercent = 0;
         // Starting the clock 10 seconds in the past shortens the wait before the first spoken
         // update.
         float time = Time.realtimeSinceStartup - space;
@@ -737,8 +736,7 @@ public class CheckInitConfigs : MonoBehaviour
                     {
                         source.Stop();
 
-                        float floored = Mathf.FloorToInt(percent / 10.0f) * 10.0f;
-                        int nearest10 = (int) floored;
+                        int nearest10 = Mathf.FloorToInt(percent / 10.0f) * 10;
                         EmbedAudioClip p = audiolib.getSoundByName("percent" + nearest10);
                         if (p != null)
                         {
